@@ -23,7 +23,7 @@ public class Program
                 case "accel": Input.acceleration = new Vector3(float.Parse(word[1]), float.Parse(word[2]), float.Parse(word[3])); break;
                 case "key": Input.keyDown = word[1]; break;
                 case "wait": frames = int.Parse(word[1]); break;
-                case "click": Control<MenuButtonScript>("Menu Button")?.OnButtonClick(word[1]); break;
+                case "click": Control<MenuButton>("Menu Button")?.OnButtonClick(word[1]); break;
                 case "mute": Control<Toggle>("Mute")?.isOn = word[1] == "on"; break;
                 case "volume": Control<Slider>("Volume")?.value = float.Parse(word[1]); break;
                 case "sensitivity": Control<Slider>("Sensitivity")?.value = float.Parse(word[1]); break;
@@ -79,7 +79,7 @@ public class Program
             "milestoneImages", Enumerable.Range(1, 13).Select(i => new Sprite { name = "Milestone " + i }).ToList(),
             "milestoneJingles", new List<AudioClip> { Clip("Jingle 1"), Clip("Jingle 2") },
             "timerTime", 3f, "animator", Make<Animator>("Player"), "menuSound", Clip("Menu Sound"));
-        Make<MenuButtonScript>("Menu Button");
+        Make<MenuButton>("Menu Button");
     }
 
     static void BuildMilestones() {
@@ -115,6 +115,6 @@ public class Program
     static void AddAudioPlayer() {
         AudioPlayer player = Make<AudioPlayer>("AudioPlayer");
         Fill(player, "audioSource", player.gameObject.AddComponent<AudioSource>(), "openAudio", Clip("Opening Sound"));
-        Make<MenuButtonScript>("Menu Button");
+        Make<MenuButton>("Menu Button");
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class MenuButtonScript : MonoBehaviour {
+public class MenuButton : MonoBehaviour {
 
     public void OnButtonClick (string sceneName) {
         SceneManager.LoadScene(sceneName);

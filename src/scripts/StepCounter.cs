@@ -7,7 +7,7 @@ public class StepCounter : MonoBehaviour
 {
 
     private readonly long[] milestones = new long[13];
-    private Vector3 previousPosition;
+    private Vector3 previousAcceleration;
     private Coroutine milestoneTimer;
     private bool stepCounted;
     private int milestoneProgress;
@@ -40,7 +40,7 @@ public class StepCounter : MonoBehaviour
             musicVolume = 1f;
         }
 
-        previousPosition = Input.acceleration;
+        previousAcceleration = Input.acceleration;
 
         animator.SetTrigger("Wave");
 
@@ -73,8 +73,8 @@ public class StepCounter : MonoBehaviour
 
     void FixedUpdate () {
 
-        Vector3 currentPosition = Input.acceleration;
-        float currentMagnitude = (currentPosition - previousPosition).magnitude;
+        Vector3 currentAcceleration = Input.acceleration;
+        float currentMagnitude = (currentAcceleration - previousAcceleration).magnitude;
         
 
         if (currentMagnitude > stepThreshold && !stepCounted || Input.GetKeyDown("w")) {
@@ -90,7 +90,7 @@ public class StepCounter : MonoBehaviour
 
         }
 
-        previousPosition = currentPosition;
+        previousAcceleration = currentAcceleration;
 
         if (stepCountUI != null) {
             stepCountUI.GetComponent<TextMeshProUGUI>().text = "Step Count: " + stepCount.ToString();

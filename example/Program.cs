@@ -1,4 +1,4 @@
-// The start: it does the part of Unity and of the scene files, from typed commands.
+// Runs the game from typed commands, doing the part of Unity and of the scene files.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// A plain stand-in for Unity and TextMeshPro, with no drawing and no sound. "Host side" marks what only the start and tests use.
+// A plain stand-in for Unity and TextMeshPro, with no drawing and no sound. "Host side" marks what only the example and tests use.
 using System;
 using System.Collections;
 using System.Collections.Generic;

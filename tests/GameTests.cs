@@ -3,9 +3,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
-    // Runs the start from the steps and milestones given: what it printed up to each command's screen.
+    // Runs the game from the steps and milestones given: what it printed up to each command's screen.
     static string[] Run(string commands, int steps = 0, int reached = 0) {
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetInt("StepCount", steps);
